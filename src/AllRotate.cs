@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AllRotate : MonoBehaviour {
+    void Update () {
+        transform.Rotate(1, 0, 0);
+    }
+}
