@@ -91,8 +91,7 @@ public class CloudStrife : MonoBehaviour
     private int MiddleFlag;
     private bool AttackFlag;
     /// <summary>
-    /// Set by touching a "tifa"-tagged collider. It is static, so a new instance's Start does not
-    /// reset it.
+    /// Set by touching a "tifa"-tagged collider. It is static, so Start resets it.
     /// </summary>
     public static bool mission_complete_flag = false;
     private bool damage_flag = false;
@@ -169,6 +168,8 @@ public class CloudStrife : MonoBehaviour
     void Start()
     {
         Precon = PreConducter.Precons;
+        mission_complete_flag = false;
+        task_id = 0;
 
         ReadDBValue();
 

@@ -32,6 +32,7 @@ public class MonsterSpawner : MonoBehaviour
     void Start()
     {
 
+        cnt = 0;
         ReadLevel();
 
         // A level other than 0, 1 or 2 leaves monsterdamage and MonsterCnt at their earlier static

@@ -60,16 +60,16 @@ public class PlayConducter : MonoBehaviour
 
             if (animflag)
             {
-                // On the first frame nothing plays, the jet clip starts. On the next frame it
-                // reports playing, so the swap happens just after the clip begins rather than when
-                // it ends.
-                if (!anim.isPlaying)
+                // On the first frame the jet clip starts with the hero rig hidden; once it has
+                // ended, the rig shows and the extra camera goes off.
+                if (anim.clip != jet)
                 {
 
                     anim.clip = jet;
                     anim.Play();
+                    CloudStrifeSet.SetActive(false);
                 }
-                else
+                else if (!anim.isPlaying)
                 {
 
                     animflag = false;
@@ -81,7 +81,6 @@ public class PlayConducter : MonoBehaviour
                 }
 
             }
-            CloudStrifeSet.SetActive(false);
         }
        
 

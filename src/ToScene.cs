@@ -34,8 +34,6 @@ public class ToScene : MonoBehaviour
                 set_nowmission = "UPDATE other SET nowmission = 6 WHERE id = 1";
                 break;
             case "ToSceneBtn":
-
-                break;
             case "PlayBtn":
                 flag = false;
                 break;
