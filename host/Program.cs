@@ -69,6 +69,7 @@ public static partial class Game
                 Input.held.UnionWith(keys);
                 Frames(1);
                 Input.held.ExceptWith(keys);
+                Frames(1);
                 break;
             case "mouse": Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0); break;
             case "click": Find(words[1]).GetComponent<Button>().onClick.Invoke(); break;

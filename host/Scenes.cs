@@ -50,7 +50,7 @@ public static partial class Game
             pc.missionbtn[i] = ToScene(Obj("missionbtn" + i, gui), i < 5 ? "m" + i : "ToSceneBtn", i < 5 ? "U3" : "U4");
             pc.missionshadow[i] = Obj("missionshadow" + i, gui);
             var marker = Obj("marker" + i, null, "m" + i); // hovered at screen point (100 * (i + 1), 100)
-            marker.transform.position = new Vector3(100 * (i + 1), 100, 10);
+            marker.transform.position = new Vector3(100 * (i + 1), 100, 100);
             marker.AddComponent<SphereCollider>().radius = 20;
         }
         Fill(pc, null, gui);
@@ -126,7 +126,7 @@ public static partial class Game
         play.jet.length = 3;
 
         var spawner = Obj("MonsterSpawner").AddComponent<MonsterSpawner>();
-        spawner.spawn_position = Points("spawn", 30);
+        spawner.spawn_position = Points("spawn", 10);
         var monster = spawner.MonsterPrefab = Obj("Zombie");
         var zombie = monster.AddComponent<Zombie>();
         monster.AddComponent<NavMeshAgent>();
@@ -134,7 +134,7 @@ public static partial class Game
         zombie.sc = Obj("sc", monster, "monsterhand").AddComponent<SphereCollider>();
         zombie.sc.transform.localPosition = new Vector3(0, 0, 0.8f);
         zombie.sc.radius = 0.7f;
-        zombie.Patrolpos = Points("patrol", 40);
+        zombie.Patrolpos = Points("patrol", 15);
         zombie.bloodprefab = Obj("bloodprefab");
         zombie.bloodprefab.AddComponent<bloodprefabs>();
         Fill(zombie, null, monster);
@@ -152,13 +152,14 @@ public static partial class Game
         target.AddComponent<Combat>().destroyOnDeath = true;
     }
 
-    static GameObject[] Points(string name, float distance)
+    // Four points around (0, 0, 60), far from the hero's start.
+    static GameObject[] Points(string name, float spread)
     {
         var points = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
             points[i] = Obj(name + i);
-            points[i].transform.position = new Vector3(i % 2 == 0 ? distance : -distance, 0, i < 2 ? distance : -distance);
+            points[i].transform.position = new Vector3(i % 2 == 0 ? spread : -spread, 0, 60 + (i < 2 ? spread : -spread));
         }
         return points;
     }
