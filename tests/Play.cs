@@ -37,7 +37,7 @@ public abstract class Play
     protected static void Mission()
     {
         Go("U2");
-        Do("click missionbtn0", "frames 182");
+        Do("click missionbtn0", "frames 190");
     }
 
     protected static GameObject Find(string name) => Game.Find(name);
