@@ -187,13 +187,14 @@ public static partial class Game
             if (field.IsStatic || field.GetValue(script) != null || !typeof(UnityEngine.Object).IsAssignableFrom(type)) continue;
             var same = from?.GetType().GetField(field.Name);
             object value = same != null && type.IsAssignableFrom(same.FieldType) ? same.GetValue(from) : null;
-            if (value == null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            if (value == null && type == typeof(GameObject)) value = Obj(field.Name, parent);
+            else if (value == null && typeof(Component).IsAssignableFrom(type)) value = Obj(field.Name, parent).AddComponent(type);
+            else if (value == null)
             {
-                var o = Obj(field.Name, parent);
-                value = type == typeof(GameObject) ? o : o.AddComponent(type);
+                value = Activator.CreateInstance(type); // a clip
+                ((UnityEngine.Object)value).name = field.Name;
             }
-            field.SetValue(script, value ?? Activator.CreateInstance(type));
-            if (value == null) ((UnityEngine.Object)field.GetValue(script)).name = field.Name;
+            field.SetValue(script, value);
         }
     }
 

@@ -14,7 +14,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         public static string pendingScene;
         public static bool quit;
-        public static float sceneStart;
+        internal static float sceneStart;
 
         // A prefab is an object kept out of the scene.
         public static void KeepOut(GameObject prefab)
