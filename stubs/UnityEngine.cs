@@ -177,8 +177,6 @@ namespace UnityEngine
             float angle = MathF.Acos(dot) * t;
             return (na * MathF.Cos(angle) + N.Vector3.Normalize(across) * MathF.Sin(angle)) * (la + (lb - la) * t);
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion
@@ -221,7 +219,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Space, Return, Escape, W, A, S, D, Q, E, LeftShift, Mouse0, Mouse1 }
+    public enum KeyCode { Space, W, A, S, D, Q, LeftShift, Mouse0, Mouse1 }
 
     public static class Input
     {
