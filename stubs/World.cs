@@ -32,7 +32,7 @@ namespace UnityEngine
             sceneStart = Time.time;
         }
 
-        internal static IEnumerable<Collider> Colliders() =>
+        internal static Collider[] Colliders() =>
             objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToArray();
 
         static MonoBehaviour[] Scripts(GameObject o) => o.components.OfType<MonoBehaviour>().ToArray();
@@ -77,7 +77,7 @@ namespace UnityEngine
         // Colliders that begin to overlap send OnTriggerEnter(other) to the scripts on each one's object.
         static void Triggers()
         {
-            var colliders = Colliders().ToArray();
+            var colliders = Colliders();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
