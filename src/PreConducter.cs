@@ -188,6 +188,30 @@ public class PreConducter : MonoBehaviour {
 		introlist.SetActive (false);
 		UseBtn.SetActive(false);
 
+		Tab1.onClick.AddListener (OnTab1);
+		Tab2.onClick.AddListener (OnTab2);
+		Tab3.onClick.AddListener (OnTab3);
+		Tab4.onClick.AddListener (OnTab4);
+		Lanbtn.onClick.AddListener (OnLan);
+		
+		Starblade.onClick.AddListener (Onstar);
+		Naviblade.onClick.AddListener (Onnavi);
+		Topblade.onClick.AddListener (Ontop);
+		Bottomblade.onClick.AddListener (Onbottom);
+		Japanblade.onClick.AddListener (Onjapan);
+		Mainblade.onClick.AddListener (Onmain);
+		Finalsword.onClick.AddListener (Onfinal);
+		DragonSwordbtn.onClick.AddListener (OnDragonSword);
+		DaggerChainbtn.onClick.AddListener (OnDaggerChain);
+
+		CloudStrifeBtn.onClick.AddListener (OnCloud);
+		MonsterBtn.onClick.AddListener (OnMonster);
+		BarbarianBtn.onClick.AddListener (OnBarbarian);
+		SkeletonBtn.onClick.AddListener (OnSkeleton);
+		StoneBtn.onClick.AddListener (OnStone);
+		NinjaBarbarianBtn.onClick.AddListener (OnNinjaBarbarian);
+		TycoonBtn.onClick.AddListener (OnTycoon);
+
 		OnDataBaseInitial ();
 		
 		BG.volume = bg_sound;
@@ -195,7 +219,7 @@ public class PreConducter : MonoBehaviour {
 		bg_scroll.size = bg_sound;
 		ef_scroll.size = ef_sound;
 
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < 9; i++) {
 			if(Itemused[i] == 1){
 				itemselecter = i;
 			}
@@ -340,30 +364,6 @@ public class PreConducter : MonoBehaviour {
 		default:
 			break;
 		}
-
-		Tab1.onClick.AddListener (OnTab1);
-		Tab2.onClick.AddListener (OnTab2);
-		Tab3.onClick.AddListener (OnTab3);
-		Tab4.onClick.AddListener (OnTab4);
-		Lanbtn.onClick.AddListener (OnLan);
-		
-		Starblade.onClick.AddListener (Onstar);
-		Naviblade.onClick.AddListener (Onnavi);
-		Topblade.onClick.AddListener (Ontop);
-		Bottomblade.onClick.AddListener (Onbottom);
-		Japanblade.onClick.AddListener (Onjapan);
-		Mainblade.onClick.AddListener (Onmain);
-		Finalsword.onClick.AddListener (Onfinal);
-		DragonSwordbtn.onClick.AddListener (OnDragonSword);
-		DaggerChainbtn.onClick.AddListener (OnDaggerChain);
-
-		CloudStrifeBtn.onClick.AddListener (OnCloud);
-		MonsterBtn.onClick.AddListener (OnMonster);
-		BarbarianBtn.onClick.AddListener (OnBarbarian);
-		SkeletonBtn.onClick.AddListener (OnSkeleton);
-		StoneBtn.onClick.AddListener (OnStone);
-		NinjaBarbarianBtn.onClick.AddListener (OnNinjaBarbarian);
-		TycoonBtn.onClick.AddListener (OnTycoon);
 
 		if (characters == true) {
 			switch (characterswitch) {
@@ -860,7 +860,7 @@ public class PreConducter : MonoBehaviour {
 	}
 
 	void OnShowAlarm(){
-		if((SystemInfo.batteryLevel*100) < 25){ // battery level is low
+		if(SystemInfo.batteryLevel >= 0 && (SystemInfo.batteryLevel*100) < 25){ // battery level is low (-1: no battery)
 			if(alarm_flag == true){				// first on low state
 				alarm_flag = false;
 				Time.timeScale = 0;
@@ -948,7 +948,7 @@ public class PreConducter : MonoBehaviour {
 		reader.Close ();
 		reader = null;
 
-		if(expnum > 1000){
+		if(expnum >= 1000){
 			ranknum = expnum / 1000 + ranknum;
 			healthnum = 50 * (expnum / 1000) + healthnum;
 			damagenum = 7 * (expnum / 1000) + damagenum;

@@ -46,6 +46,8 @@ public class LobbyTests : Play
         Assert.True(Shown("ol") && !Shown("sl"));
         Do("click Tab1", "frames 1");
         Assert.True(Shown("lg1") && Shown("ml") && Shown("introlist"));
+        var listeners = typeof(UnityEngine.Events.UnityEvent).GetField("calls", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Single((System.Collections.IList)listeners.GetValue(Get<Button>("Tab1").onClick));
     }
 
     [Fact]
@@ -133,6 +135,8 @@ public class LobbyTests : Play
     public void BatteryIsShownAndALowBatteryPausesWithTheAlarmUntilAKey()
     {
         Go("U2");
+        Do("battery -1 Unknown", "frames 1");
+        Assert.True(Shown("GUI_component") && !Shown("Alarm_GUI"));
         Do("battery 0.5 Charging", "frames 1");
         Assert.Equal("50%", Text("battery_level"));
         Assert.True(Shown("charging"));
