@@ -152,10 +152,14 @@ public class Zombie : MonoBehaviour
                     {
                         if (anim.isPlaying)
                         {
+                            // The attack sound starts once, with the attack clip.
+                            if (anim.clip != attack)
+                            {
+                                auds.clip = attackaud;
+                                auds.Play();
+                            }
                             anim.clip = attack;
                             anim.Play();
-                            auds.clip = attackaud;
-                            auds.Play();
                             sc.enabled = true;
                         }
                         else
@@ -208,6 +212,10 @@ public class Zombie : MonoBehaviour
         else
         {
 
+            // A dying monster neither hits nor moves.
+            sc.enabled = false;
+            agent.destination = this.transform.position;
+
             if (!anim.isPlaying)
             {
 
@@ -232,10 +240,13 @@ public class Zombie : MonoBehaviour
             else
             {
 
+                if (anim.clip != dead)
+                {
+                    auds.clip = deadaud;
+                    auds.Play();
+                }
                 anim.clip = dead;
                 anim.Play();
-                auds.clip = deadaud;
-                auds.Play();
             }
 
           

@@ -87,13 +87,16 @@ public class FieldTests : Play
         var monster = Monsters()[0];
         monster.transform.position = new Vector3(0, 0, 1.5f);
         CloudStrife.cloud_damage = 470;
-        Do("press Mouse0");
+        Do("hold Q", "frames 45", "press Mouse0", "release Q");
         Assert.True(Shown("bloodprefab(Clone)"));
         Do("frames 48");
         Assert.True(Shown("bloodprefab(Clone)"));
         Do("frames 5");
         Assert.False(Shown("bloodprefab(Clone)"));
-        Do("frames 200");
+        var zombie = monster.GetComponent<Zombie>();
+        Do("frames 35");
+        Assert.Equal((580, false, false), (CloudStrife.cloud_health, zombie.sc.enabled, zombie.auds.isPlaying));
+        Do("frames 165");
         Assert.DoesNotContain(monster, World.objects);
         Assert.Equal("5", Sql("SELECT exp FROM userinfo"));
         Assert.Equal((1, gold + 30), (MonsterSpawner.cnt, CloudStrife.gold));
@@ -120,6 +123,8 @@ public class FieldTests : Play
         Assert.Equal(Find("CloudStrife").transform.position, agent.destination);
         Do("frames 100");
         Assert.Equal(560, CloudStrife.cloud_health);
+        Do("frames 40");
+        Assert.Same(monster.GetComponent<Zombie>().normalaud, monster.GetComponent<Zombie>().auds.clip);
         CloudStrife.cloud_health = 20;
         Do("frames 200");
         Assert.True(Shown("DeadTxt") && Shown("BlurCam") && !Shown("MenuBtn"));
