@@ -204,6 +204,7 @@ public class CloudStrife : MonoBehaviour
                 {
                     anim.clip = victory;
                     anim.Play();
+                    aud.pitch = 1;
                     aud.clip = victoryaud;
                     aud.Play();
                     return;
@@ -223,6 +224,7 @@ public class CloudStrife : MonoBehaviour
                 if(anim.isPlaying){
                     anim.clip = damaged;
                     anim.Play();
+                    aud.pitch = 1;
                     aud.clip = damagedaud;
                     aud.Play();
                     return;
@@ -239,6 +241,7 @@ public class CloudStrife : MonoBehaviour
                 {
                     anim.clip = attack[attacki];                 
                     anim.Play();
+                    aud.pitch = 1;
                     aud.clip = attack1snd;
                     aud.Play();
                     // The weapon collider stays on for the whole swing, so blade hits can register
@@ -274,6 +277,7 @@ public class CloudStrife : MonoBehaviour
             {
                 anim.clip = dead;
                 anim.Play();
+                aud.pitch = 1;
                 aud.clip = deadaud;
                 aud.Play();
                 return;
@@ -446,7 +450,7 @@ public class CloudStrife : MonoBehaviour
                 {
                     anim.clip = run;
                     movespeed = 0.2f;
-                    aud.pitch = 1.2f;
+                    aud.pitch = 3;
 
                 }
                 else
@@ -472,12 +476,14 @@ public class CloudStrife : MonoBehaviour
                 {
                     anim.clip = run;
                     movespeed = 0.2f;
+                    aud.pitch = 3;
 
                 }
                 else
                 {
                     anim.clip = walk;
                     movespeed = 0.07f;
+                    aud.pitch = 1.2f;
                 }
 
                 directionPos = rightward;
