@@ -32,8 +32,8 @@ public class BGsounddec : MonoBehaviour
         BG.volume = BG.volume - 0.1f;
 
    
-        string wordset = "UPDATE setting SET bg_sound = @bg_sound WHERE id = 1";
-        Precon.dbcmd.CommandText = wordset;
+        string sqlQuery = "UPDATE setting SET bg_sound = @bg_sound WHERE id = 1";
+        Precon.dbcmd.CommandText = sqlQuery;
         IDbDataParameter soundparam = Precon.dbcmd.CreateParameter();
         soundparam.ParameterName = "@bg_sound";
         // The stored value is the scrollbar size, not the audio volume, so a size of 0.5 is saved

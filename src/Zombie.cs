@@ -284,8 +284,8 @@ public class Zombie : MonoBehaviour
     void OnExpUp()
     {
 
-        string guisetstr3 = "SELECT * FROM userinfo";
-        Precon.dbcmd.CommandText = guisetstr3;
+        string readexpstr = "SELECT * FROM userinfo";
+        Precon.dbcmd.CommandText = readexpstr;
 
         Precon.reader = Precon.dbcmd.ExecuteReader();
         while (Precon.reader.Read())
@@ -301,9 +301,7 @@ public class Zombie : MonoBehaviour
 
 
         
-        int level = MonsterSpawner.level;
-
-        switch (level)
+        switch (MonsterSpawner.level)
         {
 
             case 0:
@@ -327,8 +325,8 @@ public class Zombie : MonoBehaviour
 
 
 
-        string guisetstr4 = "UPDATE userinfo SET exp = @exp WHERE id = 1";
-        Precon.dbcmd.CommandText = guisetstr4;
+        string writeexpstr = "UPDATE userinfo SET exp = @exp WHERE id = 1";
+        Precon.dbcmd.CommandText = writeexpstr;
         IDbDataParameter expparam = Precon.dbcmd.CreateParameter();
         expparam.ParameterName = "@exp";
         expparam.Value = nowexp;
