@@ -117,6 +117,7 @@ public class FieldTests : Play
         Mission();
         var monster = Monsters()[0];
         var agent = monster.GetComponent<NavMeshAgent>();
+        var zombie = monster.GetComponent<Zombie>();
         Assert.Contains(agent.destination, Enumerable.Range(0, 4).Select(i => Find("patrol" + i).transform.position));
         monster.transform.position = new Vector3(0, 0, 3);
         Do("frames 1");
@@ -124,7 +125,7 @@ public class FieldTests : Play
         Do("frames 100");
         Assert.Equal(560, CloudStrife.cloud_health);
         Do("frames 40");
-        Assert.Same(monster.GetComponent<Zombie>().normalaud, monster.GetComponent<Zombie>().auds.clip);
+        Assert.Same(zombie.normalaud, zombie.auds.clip);
         CloudStrife.cloud_health = 20;
         Do("frames 200");
         Assert.True(Shown("DeadTxt") && Shown("BlurCam") && !Shown("MenuBtn"));
